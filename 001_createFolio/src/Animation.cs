@@ -275,10 +275,8 @@ namespace createFolio
                     Directory.CreateDirectory(strFolder);
                 }
 
-                Type mediaDetObject;
-                mediaDetObject = Type.GetTypeFromCLSID(new Guid("65BD0711-24D2-4FF7-9324-ED2E5D3ABAFA"));
                 DexterLib.MediaDet mdet;
-                mdet = (DexterLib.MediaDet)Activator.CreateInstance(mediaDetObject);
+                mdet = new DexterLib.MediaDet();
 
 
                 mdet.Filename = strVideoFile;
@@ -334,8 +332,8 @@ namespace createFolio
                         // Image.FromFile keeps the file locked, so the dispose must come before
                         // the delete.
                         mdet.WriteBitmapBits((double)t, width, height, strFileName1 + ".bmp");
-                        bitmap = Image.FromFile(strFileName1 + ".bmp");
-                        bitmap.Save(strFileName1 + "." + format, format_type);
+                        bitmap = Image.FromFile(Path.GetFullPath(strFileName1 + ".bmp"));
+                        bitmap.Save(Path.GetFullPath(strFileName1 + "." + format), format_type);
                         bitmap.Dispose();
                         File.Delete(strFileName1 + ".bmp");
                     }
@@ -401,10 +399,8 @@ namespace createFolio
                     Directory.CreateDirectory(strFolder);
                 }
 
-                Type mediaDetObject;
-                mediaDetObject = Type.GetTypeFromCLSID(new Guid("65BD0711-24D2-4FF7-9324-ED2E5D3ABAFA"));
                 DexterLib.MediaDet mdet;
-                mdet = (DexterLib.MediaDet)Activator.CreateInstance(mediaDetObject);
+                mdet = new DexterLib.MediaDet();
 
 
                 mdet.Filename = strVideoFile;
@@ -443,13 +439,13 @@ namespace createFolio
                         // Frames are taken at 3/4 of the height and centred vertically. Example:
                         // 1024x768 gives 1024x576 at y=96, a 16:9 picture letterboxed into 4:3.
                         mdet.WriteBitmapBits((double)t, width, height * 3 / 4, strFileName1 + ".bmp");
-                        bitmap = Image.FromFile(strFileName1 + ".bmp");
+                        bitmap = Image.FromFile(Path.GetFullPath(strFileName1 + ".bmp"));
                         Graphics gr = Graphics.FromImage(bmpback);
                         gr.DrawImage(bitmap, 0, (height - height * 3 / 4) / 2);
                         // This method always writes JPEG with a .jpg extension and ignores any
                         // format choice.
                         File.Delete(strFileName1 + ".jpg");
-                        bmpback.Save(strFileName1 + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                        bmpback.Save(Path.GetFullPath(strFileName1 + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
                         gr.Dispose();
                         bitmap.Dispose();
                         File.Delete(strFileName1 + ".bmp");
@@ -629,10 +625,8 @@ namespace createFolio
                     Directory.CreateDirectory(strFolder);
                 }
 
-                Type mediaDetObject;
-                mediaDetObject = Type.GetTypeFromCLSID(new Guid("65BD0711-24D2-4FF7-9324-ED2E5D3ABAFA"));
                 DexterLib.MediaDet mdet;
-                mdet = (DexterLib.MediaDet)Activator.CreateInstance(mediaDetObject);
+                mdet = new DexterLib.MediaDet();
 
 
                 mdet.Filename = strVideoFile;
@@ -671,7 +665,7 @@ namespace createFolio
                         string strFileName1 = strFolder + (N + 1) + "\\" + Path.GetFileNameWithoutExtension(strVideoFile) + "_" + String.Format("{0:D5}", i);
 
                         mdet.WriteBitmapBits((double)t, width, height, strFileName1 + ".bmp");
-                        bitmap = Image.FromFile(strFileName1 + ".bmp");
+                        bitmap = Image.FromFile(Path.GetFullPath(strFileName1 + ".bmp"));
                         // Only "png" selects PNG. Any other format is encoded as JPEG while the
                         // file keeps the given extension.
                         if (format.CompareTo("png") == 0)
@@ -682,7 +676,7 @@ namespace createFolio
                         {
                             format_type = System.Drawing.Imaging.ImageFormat.Jpeg;
                         }
-                        bitmap.Save(strFileName1 + "." + format, format_type);
+                        bitmap.Save(Path.GetFullPath(strFileName1 + "." + format), format_type);
                         bitmap.Dispose();
                         File.Delete(strFileName1 + ".bmp");
                     }
@@ -1019,10 +1013,8 @@ namespace createFolio
                     Directory.CreateDirectory(strFolder);
                 }
 
-                Type mediaDetObject;
-                mediaDetObject = Type.GetTypeFromCLSID(new Guid("65BD0711-24D2-4FF7-9324-ED2E5D3ABAFA"));
                 DexterLib.MediaDet mdet;
-                mdet = (DexterLib.MediaDet)Activator.CreateInstance(mediaDetObject);
+                mdet = new DexterLib.MediaDet();
 
 
                 mdet.Filename = strVideoFile;
@@ -1065,14 +1057,14 @@ namespace createFolio
                         string strFileName1 = strFolder + (N + 1) + "\\" + Path.GetFileNameWithoutExtension(strVideoFile) + "_" + String.Format("{0:D5}", i);
 
                         mdet.WriteBitmapBits((double)t, ppt_width, ppt_height, strFileName1 + ".bmp");
-                        bitmap = Image.FromFile(strFileName1 + ".bmp");
+                        bitmap = Image.FromFile(Path.GetFullPath(strFileName1 + ".bmp"));
                         Graphics gr = Graphics.FromImage(bmpback);
                         // Centres the slide frame on the canvas. Example: a 1280x800 canvas with a
                         // 1024x768 frame gives the offset (128, 16).
                         gr.DrawImage(bitmap, (d_width - ppt_width) / 2, (d_height - ppt_height) / 2);
                         // An existing file with the same name is removed before saving.
                         File.Delete(strFileName1 + "." + format);
-                        bmpback.Save(strFileName1 + "." + format, format_type);
+                        bmpback.Save(Path.GetFullPath(strFileName1 + "." + format), format_type);
                         gr.Dispose();
                         bitmap.Dispose();
                         File.Delete(strFileName1 + ".bmp");

@@ -533,7 +533,7 @@ namespace createFolio
                 // is caught by the same handler. The bitmap is not disposed.
                 Bitmap p = new Bitmap(width, height);
                 p.MakeTransparent();
-                p.Save(dirPath, System.Drawing.Imaging.ImageFormat.Png);
+                p.Save(Path.GetFullPath(dirPath), System.Drawing.Imaging.ImageFormat.Png);
             }
             catch(Exception e)
             {
@@ -892,7 +892,7 @@ namespace createFolio
             {
                 Bitmap p = new Bitmap(width, height);
                 p.MakeTransparent();
-                p.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                p.Save(Path.GetFullPath(path), System.Drawing.Imaging.ImageFormat.Png);
             }
             catch (Exception e)
             {
@@ -1824,7 +1824,7 @@ namespace createFolio
             {
                 Bitmap p = new Bitmap(width, height);
                 p.MakeTransparent();
-                p.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                p.Save(Path.GetFullPath(path), System.Drawing.Imaging.ImageFormat.Png);
             }
             catch (Exception e)
             {

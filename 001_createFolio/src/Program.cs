@@ -132,6 +132,11 @@ namespace createFolio
             {
                 Console.WriteLine("InvalidCastException");
             }
+            catch (NotImplementedException)
+            {
+                // Mono has no COM, so the application object is created directly.
+                appExist = new Microsoft.Office.Interop.PowerPoint.Application();
+            }
             
             // The tool that calls with arguments hands over a ".tmp" path. Stripping that suffix
             // gives the working folder, which also holds the log.
@@ -2019,14 +2024,14 @@ namespace createFolio
                             String coverPath = folioRootPath + @"\..\" + dummy + ".jpg";
 
                             ppt.Slides[slideIndex].Export(coverPath, JPG_SUFFIX, rw, rh);
-                            System.Drawing.Image cover = System.Drawing.Image.FromFile(coverPath);
+                            System.Drawing.Image cover = System.Drawing.Image.FromFile(Path.GetFullPath(coverPath));
                             cover.RotateFlip(RotateFlipType.Rotate90FlipNone);
                             if (orientation == "landscape")
                                 dummy = "coverP";
                             else
                                 dummy = "coverL";
                             coverPath = folioRootPath + @"\..\" + dummy + ".jpg";
-                            cover.Save(coverPath, ImageFormat.Jpeg);
+                            cover.Save(Path.GetFullPath(coverPath), ImageFormat.Jpeg);
                             cover.Dispose();
                             createCover = false;
                         }
