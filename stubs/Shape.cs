@@ -178,7 +178,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             using (System.Drawing.Font font = new System.Drawing.Font(FontFamily.GenericSansSerif, 18, GraphicsUnit.Pixel))
             {
-                g.DrawString(text, font, Brushes.Black, box);
+                g.DrawString(text, font, Brushes.Gray, box);
             }
         }
     }

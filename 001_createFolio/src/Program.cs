@@ -1026,7 +1026,6 @@ namespace createFolio
                                 // nine tenths of the device.
                                 f.buttonOverlay(overlayResources + @"\button.png", animationName, (int)wideFloat / 10 / 2, (int)narrowFloat / 10 / 2,
                                         (int)wideFloat - ((int)wideFloat / 10), (int)narrowFloat - ((int)narrowFloat / 10), log);
-                                f.endElement();
                                 break;
                             }
                         }
@@ -2184,7 +2183,6 @@ namespace createFolio
                                             f.buttonOverlay(overlayResources + @"\button.png", animationName,
                                                                 ceterX, ceterY,
                                                                 (int)wideFloat, (int)narrowFloat - (int)narrowFloat / 10, log);
-                                            f.endElement();
                                             break;
                                         }
                                     }
