@@ -20,8 +20,8 @@ namespace FolioMaker.Tests
         }
 
         private static readonly string Sections = Deck(
-            "<section name=\"One\">" + Slide("First") + Slide("Hidden", "", true) + "</section>" +
-            "<section name=\"Two\">" + Slide("Third") + Slide("Fourth") + "</section>");
+            "<section name=\"One\">" + Slide("First") + "</section>" +
+            "<section name=\"Two\">" + Slide("Second") + Slide("Hidden", "", true) + Slide("Fourth") + "</section>");
 
         private static readonly string Links = Deck(
             Slide("Links",
@@ -41,17 +41,18 @@ namespace FolioMaker.Tests
             CreateFolioRun run = new CreateFolioRun(Sections, "1024 768 landscape left Enable").Completed();
 
             Assert.Equal(new[] { "slide0001", "slide0002" }, run.Values(null, "//contentStack/@id"));
-            Assert.Equal(new[] { "StackResources/content_0002.pdf#1", "StackResources/content_0002.pdf#2" },
+            // The section's PDF holds its hidden slide too; the pages skip it.
+            Assert.Equal(new[] { "StackResources/content_0002.pdf#1", "StackResources/content_0002.pdf#3" },
                 run.Values("slide0002", "//asset/assetRendition[@role='content']/@source"));
             Assert.StartsWith("%PDF", File.ReadAllText(run.Issue("slide0001/StackResources/content_0001.pdf")));
             foreach (string name in new[] { "thumb_1.jpg", "scrub_1.jpg", "toc_1.jpg" })
             {
                 Assert.True(File.Exists(run.Issue("slide0001/StackResources/" + name)), name);
             }
-            Assert.False(File.Exists(run.Issue("slide0001/StackResources/thumb_2.jpg")));
+            Assert.False(File.Exists(run.Issue("slide0002/StackResources/thumb_3.jpg")));
             Assert.Contains("StackResources/toc_1.jpg", run.Values("slide0001", "//file/@path", "META-INF/pkgproperties.xml"));
             Assert.True(File.Exists(Path.Combine(run.Work, "coverL.jpg")) && File.Exists(Path.Combine(run.Work, "coverP.jpg")));
-            Assert.Equal(new[] { "slide0001.log", "slide0003.log", "slide0004.log" },
+            Assert.Equal(new[] { "slide0001.log", "slide0002.log", "slide0004.log" },
                 Directory.GetFiles(run.Work, "slide*.log").Select(Path.GetFileName).OrderBy(n => n).ToArray());
             Assert.True(File.Exists(Path.Combine(run.Work, "miniFolios", "slide0002.folio")));
             using (ZipFile zip = new ZipFile(Path.Combine(run.Work, "Sample.folio")))
@@ -102,21 +103,21 @@ namespace FolioMaker.Tests
         [Fact]
         public void RasterFolioHasAnArticleForEachVisibleSlide()
         {
-            CreateFolioRun run = new CreateFolioRun(Sections.Replace(string.Format(Title, "Third"),
-                string.Format(Title, "Third") + "<shape id=\"3\" name=\"Up\" type=\"rectangle\" left=\"0\" top=\"0\" width=\"9\" height=\"9\" action=\"firstslide\"/>"),
+            CreateFolioRun run = new CreateFolioRun(Sections.Replace(string.Format(Title, "Fourth"),
+                string.Format(Title, "Fourth") + "<shape id=\"3\" name=\"Up\" type=\"rectangle\" left=\"0\" top=\"0\" width=\"9\" height=\"9\" action=\"firstslide\"/>"),
                 "1024 768 landscape left Enable 27 Vendor Raster").Completed();
 
-            Assert.Equal(new[] { "slide0001", "slide0003", "slide0004" }, run.Values(null, "//contentStack/@id"));
-            Assert.True(File.Exists(Path.Combine(run.Work, "slide0002.log")));
-            Assert.False(Directory.Exists(run.Issue("slide0002")));
-            using (System.Drawing.Image page = System.Drawing.Image.FromFile(run.Issue("slide0003/slide0003.png")))
+            Assert.Equal(new[] { "slide0001", "slide0002", "slide0004" }, run.Values(null, "//contentStack/@id"));
+            Assert.True(File.Exists(Path.Combine(run.Work, "slide0003.log")));
+            Assert.False(Directory.Exists(run.Issue("slide0003")));
+            using (System.Drawing.Image page = System.Drawing.Image.FromFile(run.Issue("slide0004/slide0004.png")))
             {
                 Assert.Equal(new System.Drawing.Size(1024, 768), page.Size);
                 Assert.Equal(System.Drawing.Imaging.ImageFormat.Png, page.RawFormat);
             }
-            Assert.Equal(new byte[] { 0xFF, 0xD8 }, File.ReadAllBytes(run.Issue("slide0003/StackResources/thumb.jpg")).Take(2).ToArray());
+            Assert.Equal(new byte[] { 0xFF, 0xD8 }, File.ReadAllBytes(run.Issue("slide0004/StackResources/thumb.jpg")).Take(2).ToArray());
             // Each slide is its own article, so a jump names the article.
-            Assert.Equal(new[] { "navto://slide0001" }, run.Values("slide0003", "//overlay[@type='hyperlink']/data/url"));
+            Assert.Equal(new[] { "navto://slide0001" }, run.Values("slide0004", "//overlay[@type='hyperlink']/data/url"));
         }
 
         [Fact]

@@ -2054,7 +2054,7 @@ namespace createFolio
                         assetTarget = "StackResources/content" + string.Format(@"_{0:D4}", section) + ".pdf";
 
                         if (newPerspective == currentPerspective)
-                            overlay = assetTarget + "#" + pageNumber;
+                            overlay = assetTarget + "#" + (slideIndex - start_slide + 1);
                         else
                             overlay = "StackResources/" + BLANK_PDF + "#1";
 
