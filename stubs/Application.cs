@@ -177,7 +177,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             int height = VertResolution - VertResolution % 2;
             int width = (int)(height * PageSetup.SlideWidth / PageSetup.SlideHeight);
             width -= width % 2;
-            string picture = System.IO.Path.GetTempFileName() + ".png";
+            string picture = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
             Slides[1].Export(picture, "png", width, height);
             try
             {
