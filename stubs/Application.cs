@@ -21,7 +21,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         // A createFolio started from a process that opened a deck finds it through this variable,
         // as the real one finds the running PowerPoint.
-        public const string PresentationVariable = "POWERPOINT_PRESENTATION";
+        internal const string PresentationVariable = "POWERPOINT_PRESENTATION";
 
         public Presentations Presentations { get; }
 
@@ -52,7 +52,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
     }
 
-    public class Presentations : IEnumerable
+    public class Presentations
     {
         private readonly Application application;
         private readonly List<Presentation> list = new List<Presentation>();
@@ -63,8 +63,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             this.application = application;
         }
-
-        public int Count { get { return list.Count; } }
 
         public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse,
             MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue)
@@ -93,8 +91,6 @@ namespace Microsoft.Office.Interop.PowerPoint
                 Opened = null;
             }
         }
-
-        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
 
     public class _Presentation
@@ -260,12 +256,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public class CustomLayouts
     {
-        public CustomLayout this[PpSlideLayout layout] { get { return new CustomLayout { Layout = layout }; } }
+        public CustomLayout this[PpSlideLayout layout] { get { return new CustomLayout(); } }
     }
 
     public class CustomLayout
     {
-        public PpSlideLayout Layout { get; internal set; }
     }
 
     public class ColorScheme

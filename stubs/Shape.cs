@@ -57,7 +57,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         internal readonly List<Shape> List = new List<Shape>();
 
-        public int Count { get { return List.Count; } }
         public Shape this[int index] { get { return List[index - 1]; } }
         public IEnumerator GetEnumerator() { return List.GetEnumerator(); }
     }
