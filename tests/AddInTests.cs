@@ -159,13 +159,15 @@ namespace FolioMaker.Tests
             Action<Form> ok = dialog => Field<Button>(dialog, "okButton").PerformClick();
             Export(
                 dialog => Fill(dialog, 10, "100", "600"), ok,
+                // Full-width digits are numbers to Char.IsNumber, but not to Int32.Parse.
+                dialog => Field<TextBox>(dialog, "wideValue").Text = "\uFF11\uFF10\uFF12\uFF14", ok,
                 dialog => Field<TextBox>(dialog, "wideValue").Text = "1024", dialog => Field<TextBox>(dialog, "narrowValue").Text = "2500", ok,
                 dialog => Field<TextBox>(dialog, "narrowValue").Text = "1200", ok,
                 dialog => Field<TextBox>(dialog, "narrowValue").Text = "768", dialog => Field<TextBox>(dialog, "folioname").Text = "a/b", ok,
                 dialog => Field<TextBox>(dialog, "folioname").Text = "Issue", dialog => Field<TextBox>(dialog, "author").Text = "", ok,
                 dialog => Field<Button>(dialog, "cancelButton").PerformClick());
 
-            string[] expected = { "M0003", "M0004", "M0009", "M0005", "M0006" };
+            string[] expected = { "M0003", "M0003", "M0004", "M0009", "M0005", "M0006" };
             Assert.Equal(expected.Length, messages.Count);
             for (int i = 0; i < expected.Length; i++)
             {

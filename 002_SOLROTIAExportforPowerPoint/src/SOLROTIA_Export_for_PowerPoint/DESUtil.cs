@@ -62,8 +62,17 @@ namespace SOLROTIA_Export_for_PowerPoint
         {
             FileStream fin = new FileStream(filepath, FileMode.Open, FileAccess.Read);
             DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-            des.Key = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(Marshal.SecureStringToBSTR(password)));
-            des.IV = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(Marshal.SecureStringToBSTR(password)));
+            // The unmanaged copy of the secret is zeroed and freed once it is read.
+            System.IntPtr bstr = Marshal.SecureStringToBSTR(password);
+            try
+            {
+                des.Key = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(bstr));
+                des.IV = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(bstr));
+            }
+            finally
+            {
+                Marshal.ZeroFreeBSTR(bstr);
+            }
             CryptoStream cs = new CryptoStream(fin, des.CreateDecryptor(), CryptoStreamMode.Read);
 
             StreamReader sr = new StreamReader(cs);
@@ -89,8 +98,19 @@ namespace SOLROTIA_Export_for_PowerPoint
         {
             FileStream fin = new FileStream(filepath, FileMode.Open, FileAccess.Read);
             DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-            des.Key = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(Marshal.SecureStringToBSTR(crypticKey)));
-            des.IV = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(Marshal.SecureStringToBSTR(crypticIV)));
+            // The unmanaged copies of the secrets are zeroed and freed once they are read.
+            System.IntPtr key = Marshal.SecureStringToBSTR(crypticKey);
+            System.IntPtr iv = Marshal.SecureStringToBSTR(crypticIV);
+            try
+            {
+                des.Key = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(key));
+                des.IV = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(iv));
+            }
+            finally
+            {
+                Marshal.ZeroFreeBSTR(key);
+                Marshal.ZeroFreeBSTR(iv);
+            }
             CryptoStream cs = new CryptoStream(fin, des.CreateDecryptor(), CryptoStreamMode.Read);
 
             StreamReader sr = new StreamReader(cs);

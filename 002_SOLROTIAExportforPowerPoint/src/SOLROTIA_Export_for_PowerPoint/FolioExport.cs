@@ -457,12 +457,13 @@ namespace SOLROTIA_Export_for_PowerPoint
             char a;
             string sWide = wideValue.Text;
 
-            // Only numeric characters pass, so signs, spaces and separators are rejected before
-            // Int32.Parse. MaxLength of 4 limits typed values to at most 9999.
+            // Only the digits 0 to 9 pass, the ones Int32.Parse takes, so signs, spaces,
+            // separators and full-width digits are rejected before it. MaxLength of 4 limits
+            // typed values to at most 9999.
             for (int i = 0; i < sWide.Length; i++)
             {
                 a = sWide[i];
-                if (!Char.IsNumber(a))
+                if (a < '0' || a > '9')
                 {
                     MessageBox.Show(string.Format(SOLROTIA_Export_for_PowerPoint.LocaleManager.Instance.GetString("M0003")), SOLROTIA_Export_for_PowerPoint.LocaleManager.Instance.GetString("MSGTitle"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     wideValue.Focus();
@@ -476,7 +477,7 @@ namespace SOLROTIA_Export_for_PowerPoint
             for (int i = 0; i < sNarrow.Length; i++)
             {
                 a = sNarrow[i];
-                if (!Char.IsNumber(a))
+                if (a < '0' || a > '9')
                 {
                     MessageBox.Show(string.Format(SOLROTIA_Export_for_PowerPoint.LocaleManager.Instance.GetString("M0004")), SOLROTIA_Export_for_PowerPoint.LocaleManager.Instance.GetString("MSGTitle"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     narrowValue.Focus();
@@ -706,7 +707,7 @@ namespace SOLROTIA_Export_for_PowerPoint
                 for (int i = 0; i < sWide.Length; i++)
                 {
                     a = sWide[i];
-                    if (!Char.IsNumber(a))
+                    if (a < '0' || a > '9')
                     {
                         MessageBox.Show(string.Format(SOLROTIA_Export_for_PowerPoint.LocaleManager.Instance.GetString("M0003")), SOLROTIA_Export_for_PowerPoint.LocaleManager.Instance.GetString("MSGTitle"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         wideValue.Focus();
@@ -743,7 +744,7 @@ namespace SOLROTIA_Export_for_PowerPoint
                 for (int i = 0; i < sNarrow.Length; i++)
                 {
                     a = sNarrow[i];
-                    if (!Char.IsNumber(a))
+                    if (a < '0' || a > '9')
                     {
                         MessageBox.Show(string.Format(SOLROTIA_Export_for_PowerPoint.LocaleManager.Instance.GetString("M0004")), SOLROTIA_Export_for_PowerPoint.LocaleManager.Instance.GetString("MSGTitle"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         narrowValue.Focus();

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Forms;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Xml;
@@ -186,8 +187,9 @@ namespace SOLROTIA_Export_for_PowerPoint
 
                 XmlNodeList xl = xd.SelectNodes("//Folio");
                 // The loop does not stop at a match, so with duplicate entries the last live one
-                // sets folioname, content and isID.
-                foreach (XmlNode xn in xl)
+                // sets folioname, content and isID. It walks a copy of the list, because removing
+                // a stale entry from the document would end a walk of the live list there.
+                foreach (XmlNode xn in xl.Cast<XmlNode>().ToList())
                 {                    
                     pptname = xn.SelectSingleNode("Presentation").InnerText;
                     if (pptname.Equals(pptfullname))
