@@ -69,7 +69,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public enum PpEntryEffect { ppEffectNone, ppEffectMixed, ppEffectFade }
 
-    public enum PpMediaTaskStatus { ppMediaTaskStatusNone, ppMediaTaskStatusInProgress, ppMediaTaskStatusDone, ppMediaTaskStatusFailed }
+    public enum PpMediaTaskStatus { ppMediaTaskStatusNone, ppMediaTaskStatusInProgress, ppMediaTaskStatusQueued, ppMediaTaskStatusDone, ppMediaTaskStatusFailed }
 
     public enum PpParagraphAlignment { ppAlignLeft, ppAlignCenter, ppAlignRight }
 

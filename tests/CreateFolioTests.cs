@@ -157,6 +157,16 @@ namespace FolioMaker.Tests
         }
 
         [Fact]
+        public void FewerThanTenArgumentsShowTheUsage()
+        {
+            CreateFolioRun run = new CreateFolioRun(Deck(Slide("Only")), "1024 768");
+
+            Assert.Equal(1, run.ExitCode);
+            Assert.Contains("Usage: createFolio", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        [Fact]
         public void DisableLeavesOutEveryOverlay()
         {
             CreateFolioRun run = new CreateFolioRun(Links, "1024 768 landscape left Disable").Completed();

@@ -112,6 +112,23 @@ namespace FolioMaker.Tests
         }
 
         [Fact]
+        public void MediaPlayFirstKeepsTheLongestEffectOfTheNextStep()
+        {
+            // The movie is grouped, so the slide still counts as animated; its play is left out
+            // of the steps.
+            CreateFolioRun run = new CreateFolioRun(MediaDeck(
+                "<shape id=\"3\" name=\"Body\" type=\"text\" left=\"36\" top=\"120\" width=\"648\" height=\"100\" text=\"Hello\"/>" +
+                "<shape id=\"8\" name=\"Group 1\" type=\"group\" left=\"400\" top=\"300\" width=\"200\" height=\"150\">" +
+                "<shape id=\"9\" name=\"clip.mp4\" type=\"movie\" embed=\"MEDIA/clip.mp4\" left=\"400\" top=\"300\" width=\"200\" height=\"150\"/></shape>" +
+                "<effect shape=\"9\" effect=\"mediaplay\"/><effect shape=\"3\" effect=\"appear\"/>" +
+                "<effect shape=\"2\" trigger=\"with\" effect=\"fade\" duration=\"3\"/>"),
+                "1024 768 landscape left Enable").Completed();
+
+            // The fade's 3 s and half a second of padding, rounded up to 4 s at 16 frames a second.
+            Assert.Equal(65, Directory.GetFiles(run.Issue("slide0001/OverlayResources/images/slide0001/1")).Length);
+        }
+
+        [Fact]
         public void RasterAnimationStartsOnItsFirstFrame()
         {
             CreateFolioRun run = new CreateFolioRun(Animated, "1024 768 landscape left Enable 27 Vendor Raster").Completed();

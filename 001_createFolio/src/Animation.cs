@@ -154,9 +154,9 @@ namespace createFolio
 
         private float getLargestTime(int a, int b, PPT2J.Slide s)
         {
-            // The window is shifted by one when effect 1 is a media play, pause or stop. This
-            // keeps the window in step with the grouping, which leaves that effect out of the
-            // counts.
+            // The window is shifted by one, both ends, when effect 1 is a media play, pause or
+            // stop. This keeps the window in step with the grouping, which leaves that effect out
+            // of the counts.
             if (s.TimeLine.MainSequence[1].Shape.Type == MsoShapeType.msoMedia)
             {
                 if (s.TimeLine.MainSequence[1].EffectType == PPT2J.MsoAnimEffect.msoAnimEffectMediaPlay ||
@@ -164,6 +164,7 @@ namespace createFolio
                     s.TimeLine.MainSequence[1].EffectType == PPT2J.MsoAnimEffect.msoAnimEffectMediaStop)
                 {
                     a++;
+                    b++;
                 }
             }
             // MainSequence is 1-based, so the window (a, b] reads effects a+1 through b. Example:
@@ -207,9 +208,12 @@ namespace createFolio
             num[0] = 1;
             int numindx = 0;
             int startn = 2;
-            // When effect 1 is on a media shape the scan starts at effect 3, so effect 1 is left
-            // out of the counts and effect 2 opens the first step.
-            if (s.TimeLine.MainSequence[1].Shape.Type == MsoShapeType.msoMedia)
+            // When effect 1 is a media play, pause or stop the scan starts at effect 3, so effect 1
+            // is left out of the counts and effect 2 opens the first step, as the walks expect.
+            if (s.TimeLine.MainSequence[1].Shape.Type == MsoShapeType.msoMedia &&
+                (s.TimeLine.MainSequence[1].EffectType == PPT2J.MsoAnimEffect.msoAnimEffectMediaPlay ||
+                 s.TimeLine.MainSequence[1].EffectType == PPT2J.MsoAnimEffect.msoAnimEffectMediaPause ||
+                 s.TimeLine.MainSequence[1].EffectType == PPT2J.MsoAnimEffect.msoAnimEffectMediaStop))
             {
                 startn = 3;
             }
@@ -460,6 +464,7 @@ namespace createFolio
                 Console.WriteLine("Error: " + e.Message);
                 log.logUpdate(e.ToString());
             }
+            bmpback.Dispose();
             return frames;
         }
 
@@ -569,13 +574,20 @@ namespace createFolio
                     p1.CreateVideo(videoFileName, false, IntVal, height, 30, 85);
                 }
 
-                // CreateVideo runs asynchronously, so the status is polled every half second until
-                // done.
+                // CreateVideo runs asynchronously, so the status is polled every half second while
+                // the video is queued or in progress.
                 do
                 {
                     Console.WriteLine("       Creating animation slide ... Status is " + p1.CreateVideoStatus.ToString());
                     Thread.Sleep(500);
-                } while (p1.CreateVideoStatus != PPT2J.PpMediaTaskStatus.ppMediaTaskStatusDone);
+                } while (p1.CreateVideoStatus == PPT2J.PpMediaTaskStatus.ppMediaTaskStatusQueued ||
+                         p1.CreateVideoStatus == PPT2J.PpMediaTaskStatus.ppMediaTaskStatusInProgress);
+                // A failed or cancelled video has no frames to give, so it ends this slide as an
+                // error does.
+                if (p1.CreateVideoStatus != PPT2J.PpMediaTaskStatus.ppMediaTaskStatusDone)
+                {
+                    throw new Exception("The animation video of slide " + s.SlideNumber + " could not be made.");
+                }
             }
             catch (Exception e)
             {
@@ -720,6 +732,7 @@ namespace createFolio
             catch (Exception e)
             {
                 log.logUpdate(sourcePPT.Name + ", Slide " + s.SlideNumber + "  " + e.ToString());
+                p1.Close();
                 throw e;
  
             }
@@ -775,7 +788,14 @@ namespace createFolio
                 {
                     Console.WriteLine("       Creating animation slide ... Status is " + p1.CreateVideoStatus.ToString());
                     Thread.Sleep(500);
-                } while (p1.CreateVideoStatus != PPT2J.PpMediaTaskStatus.ppMediaTaskStatusDone);
+                } while (p1.CreateVideoStatus == PPT2J.PpMediaTaskStatus.ppMediaTaskStatusQueued ||
+                         p1.CreateVideoStatus == PPT2J.PpMediaTaskStatus.ppMediaTaskStatusInProgress);
+                // A failed or cancelled video has no frames to give, so it ends this slide as an
+                // error does.
+                if (p1.CreateVideoStatus != PPT2J.PpMediaTaskStatus.ppMediaTaskStatusDone)
+                {
+                    throw new Exception("The animation video of slide " + s.SlideNumber + " could not be made.");
+                }
             }
             catch (Exception e)
             {
@@ -1081,6 +1101,7 @@ namespace createFolio
                 Console.WriteLine("Error: " + e.Message);
                 log.logUpdate(e.ToString());
             }
+            bmpback.Dispose();
             return frames;
         }
 

@@ -530,10 +530,11 @@ namespace createFolio
             try
             {
                 // A width or height of zero or less makes the Bitmap constructor throw, and that
-                // is caught by the same handler. The bitmap is not disposed.
+                // is caught by the same handler.
                 Bitmap p = new Bitmap(width, height);
                 p.MakeTransparent();
                 p.Save(Path.GetFullPath(dirPath), System.Drawing.Imaging.ImageFormat.Png);
+                p.Dispose();
             }
             catch(Exception e)
             {
@@ -734,9 +735,8 @@ namespace createFolio
             w.WriteValue("playslideshow");
             w.WriteStartAttribute("delay");
             
-            // The float is written with the current culture, so on systems that use a decimal
-            // comma, 0.5 becomes "0,5".
-            w.WriteValue("" + delay);
+            // Written with the invariant culture, so 0.5 stays "0.5" where the decimal is a comma.
+            w.WriteValue(delay.ToString(System.Globalization.CultureInfo.InvariantCulture));
             w.WriteStartAttribute("loopCount");
             w.WriteValue("1");
             w.WriteStartAttribute("reverseDirection");
@@ -776,7 +776,7 @@ namespace createFolio
                 w.WriteValue("playslideshow");
                 w.WriteStartAttribute("delay");
 
-                w.WriteValue("" + delay);
+                w.WriteValue(delay.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 w.WriteStartAttribute("loopCount");
                 w.WriteValue("1");
                 w.WriteStartAttribute("reverseDirection");
@@ -893,6 +893,7 @@ namespace createFolio
                 Bitmap p = new Bitmap(width, height);
                 p.MakeTransparent();
                 p.Save(Path.GetFullPath(path), System.Drawing.Imaging.ImageFormat.Png);
+                p.Dispose();
             }
             catch (Exception e)
             {
@@ -1030,10 +1031,8 @@ namespace createFolio
                         w.WriteStartElement("overlayAsset");
 
                         w.WriteStartAttribute("id");
-                        // The id is the text before the first dot, so a video base name that
-                        // contains a dot gives a shortened id.
-                        String[] number_ext = overlayFile.Split('.');
-                        w.WriteValue(number_ext[0]);
+                        // The id is the frame's file name without its extension.
+                        w.WriteValue(Path.GetFileNameWithoutExtension(overlayFile));
                         w.WriteStartAttribute("width");
                         w.WriteValue(width.ToString());
                         w.WriteStartAttribute("height");
@@ -1654,7 +1653,8 @@ namespace createFolio
                     if (pat == "OverlayResources")
                         flag = true;
 
-                    if (flag == true)
+                    // The path ends with a backslash, whose empty last part adds no folder.
+                    if (flag == true && pat != "")
                     {
                         overlayAssetPath = overlayAssetPath + pat + "/";
                     }
@@ -1670,8 +1670,7 @@ namespace createFolio
                         w.WriteStartElement("overlayAsset");
 
                         w.WriteStartAttribute("id");
-                        String[] number_ext = overlayFile.Split('.');
-                        w.WriteValue(number_ext[0]);
+                        w.WriteValue(Path.GetFileNameWithoutExtension(overlayFile));
                         w.WriteStartAttribute("width");
                         w.WriteValue(width.ToString());
                         w.WriteStartAttribute("height");
@@ -1710,7 +1709,8 @@ namespace createFolio
                     if (pat == "OverlayResources")
                         flag = true;
 
-                    if (flag == true)
+                    // The path ends with a backslash, whose empty last part adds no folder.
+                    if (flag == true && pat != "")
                     {
                         overlayAssetPath = overlayAssetPath + pat + "/";
                     }
@@ -1732,8 +1732,7 @@ namespace createFolio
                             {
                                 w.WriteStartElement("overlayAsset");
                                 w.WriteStartAttribute("id");
-                                String[] number_ext = target_image_name.Split('.');
-                                w.WriteValue(number_ext[0]);
+                                w.WriteValue(target_image_name);
                                 w.WriteStartAttribute("width");
                                 w.WriteValue(width.ToString());
                                 w.WriteStartAttribute("height");
@@ -1825,6 +1824,7 @@ namespace createFolio
                 Bitmap p = new Bitmap(width, height);
                 p.MakeTransparent();
                 p.Save(Path.GetFullPath(path), System.Drawing.Imaging.ImageFormat.Png);
+                p.Dispose();
             }
             catch (Exception e)
             {

@@ -71,13 +71,19 @@ namespace createFolio
 
         /// <summary>
         /// With 10 to 13 arguments, the presentation already open in PowerPoint is used. With
-        /// fewer, FileNamePath is opened, although nothing here assigns FileNamePath in that case.
+        /// fewer, the usage is printed and the exit code is 1: the names and sizes come only from
+        /// the arguments.
         /// </summary>
         static void Main(string[] args)
         {
             //en: open the PowerPoint File
             Presentation pptApp = null;
             Console.WriteLine("FolioMaker Starting ..... ");
+            if (args.Length < 10)
+            {
+                Console.WriteLine("Usage: createFolio <work folder>.tmp <folio name> <publication name> <folio number> <author> <wide> <narrow> <orientation> <binding> <Enable|Disable> [<viewer version> [Apple | <vendor> PDF|Raster]]");
+                Environment.Exit(1);
+            }
 
             // Arguments 0 to 9 are positional. Each optional tail argument is read only when the
             // count matches exactly, so an 11th value is ignored when 12 or 13 are passed.
@@ -472,7 +478,7 @@ namespace createFolio
 
                 if (rate == 2 || rate == 3)
                 {
-                    f.overlayAsset((another + "_movie"), newPath, videoFileName, prev, FramePerSec, rate, 0, 0, deviceWidth, deviceHeight, framecount[count -1], count);
+                    f.overlayAsset((ids[count2 - 1] + "_movie"), newPath, videoFileName, prev, FramePerSec, rate, 0, 0, deviceWidth, deviceHeight, framecount[count -1], count);
                 }
                 else
                 {
@@ -1201,7 +1207,7 @@ namespace createFolio
                 
                 if (rate == 2 || rate == 3)
                 {
-                    f.overlayAsset((another + "_movie"), newPath, videoFileName, prev, FramePerSec, rate, 0, 0, width, height, framecount[count-1], count);
+                    f.overlayAsset((ids[count2 - 1] + "_movie"), newPath, videoFileName, prev, FramePerSec, rate, 0, 0, width, height, framecount[count-1], count);
                 }
 
                 else
@@ -1574,7 +1580,13 @@ namespace createFolio
                             catch (Exception err)
                             {
                                 log.logUpdate(err.Message);
-                                if (!File.Exists(shape.LinkFormat.SourceFullName))
+                                // Embedded media has no link format, so there is no file to fall
+                                // back on.
+                                if (shape.MediaFormat.IsEmbedded == true)
+                                {
+                                    Console.WriteLine("Error: " + err.Message);
+                                }
+                                else if (!File.Exists(shape.LinkFormat.SourceFullName))
                                 {
                                     Console.WriteLine(shape.LinkFormat.SourceFullName + " was not found.\\n");
                                 }
@@ -1654,7 +1666,13 @@ namespace createFolio
                             catch (Exception err)
                             {
                                 log.logUpdate(err.Message);
-                                if (!File.Exists(shape.LinkFormat.SourceFullName))
+                                // Embedded media has no link format, so there is no file to fall
+                                // back on.
+                                if (shape.MediaFormat.IsEmbedded == true)
+                                {
+                                    Console.WriteLine("Error: " + err.Message);
+                                }
+                                else if (!File.Exists(shape.LinkFormat.SourceFullName))
                                 {
                                     Console.WriteLine(shape.LinkFormat.SourceFullName + " was not found.\\n");
                                 }
@@ -2042,9 +2060,8 @@ namespace createFolio
                         met.addPkgProperties("StackResources/thumb_" + slideIndex + ".jpg");
                         met.addPkgProperties("StackResources/scrub_" + slideIndex + ".jpg");
 
-                        // The toc image comes only from the section's first slide, and only when
-                        // that slide is visible.
-                        if (slideIndex == start_slide)
+                        // The toc image comes from the section's first visible slide.
+                        if (pageNumber == 1)
                         {
                             ppt.Slides[slideIndex].Export(stackResources + @"\toc_" + section + ".jpg", JPG_SUFFIX, tw, th);
                             met.addPkgProperties("StackResources/toc_" + section + ".jpg");

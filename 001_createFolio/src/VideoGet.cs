@@ -38,9 +38,11 @@ namespace createFolio
                 newPPT.Slides[1].Delete();
                 newPPT.SaveAs(tmpPPTFile, PP.PpSaveAsFileType.ppSaveAsOpenXMLPresentation,
                     Core.MsoTriState.msoTrue);
+            }
+            finally {
+                // Closed on failure too; the failure itself goes on to the caller, which logs it.
                 newPPT.Close();
             }
-            catch (Exception e) { }
             OpenXMLPresentation openXMLP = new OpenXMLPresentation();
             String mediaFileName = null;
             // The package is read here, before the rename below moves the file away from this
@@ -76,6 +78,8 @@ namespace createFolio
         }
 
         private void UnpackFile(string file, string dir) {
+            ZipInputStream s = null;
+            FileStream streamWrig = null;
             try {
                 if (!Directory.Exists(dir)) {
                     Directory.CreateDirectory(dir);
@@ -86,7 +90,7 @@ namespace createFolio
                 if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString())) {
                     baseDir += Path.DirectorySeparatorChar;
                 }
-                ZipInputStream s = new ZipInputStream(File.OpenRead(file));
+                s = new ZipInputStream(File.OpenRead(file));
                 ZipEntry theEntry;
                 while((theEntry=s.GetNextEntry()) != null) {
                     string entryPath = Path.GetFullPath(Path.Combine(baseDir, theEntry.Name));
@@ -98,7 +102,7 @@ namespace createFolio
                     string directoryName = Path.GetDirectoryName(theEntry.Name);
                     if(directoryName != String.Empty)
                         Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
-                    FileStream streamWrig = File.Create(entryPath);
+                    streamWrig = File.Create(entryPath);
                     int size = 2048;
                     byte[] data = new byte[2048];
                     while (true) {
@@ -113,7 +117,16 @@ namespace createFolio
                 }
                 s.Close();
             }
-            catch (Exception e) { }
+            finally {
+                // Closed on failure too; a missing archive or an entry that can't be written goes
+                // on to the caller.
+                if (streamWrig != null) {
+                    streamWrig.Close();
+                }
+                if (s != null) {
+                    s.Close();
+                }
+            }
         }
 
         public void copyVideo(string UnpackFile, string videoFullName, int embeddedVideo) {
