@@ -62,17 +62,8 @@ namespace SOLROTIA_Export_for_PowerPoint
         {
             FileStream fin = new FileStream(filepath, FileMode.Open, FileAccess.Read);
             DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-            // The unmanaged copy of the secret is zeroed and freed once it is read.
-            System.IntPtr bstr = Marshal.SecureStringToBSTR(password);
-            try
-            {
-                des.Key = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(bstr));
-                des.IV = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(bstr));
-            }
-            finally
-            {
-                Marshal.ZeroFreeBSTR(bstr);
-            }
+            des.Key = AsciiBytes(password);
+            des.IV = AsciiBytes(password);
             CryptoStream cs = new CryptoStream(fin, des.CreateDecryptor(), CryptoStreamMode.Read);
 
             StreamReader sr = new StreamReader(cs);
@@ -98,19 +89,8 @@ namespace SOLROTIA_Export_for_PowerPoint
         {
             FileStream fin = new FileStream(filepath, FileMode.Open, FileAccess.Read);
             DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-            // The unmanaged copies of the secrets are zeroed and freed once they are read.
-            System.IntPtr key = Marshal.SecureStringToBSTR(crypticKey);
-            System.IntPtr iv = Marshal.SecureStringToBSTR(crypticIV);
-            try
-            {
-                des.Key = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(key));
-                des.IV = Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(iv));
-            }
-            finally
-            {
-                Marshal.ZeroFreeBSTR(key);
-                Marshal.ZeroFreeBSTR(iv);
-            }
+            des.Key = AsciiBytes(crypticKey);
+            des.IV = AsciiBytes(crypticIV);
             CryptoStream cs = new CryptoStream(fin, des.CreateDecryptor(), CryptoStreamMode.Read);
 
             StreamReader sr = new StreamReader(cs);
@@ -123,6 +103,22 @@ namespace SOLROTIA_Export_for_PowerPoint
             sr.Close();
             fin.Close();
             return result;
+        }
+
+        /// <summary>
+        /// The secret's ASCII bytes; its unmanaged copy is zeroed and freed once it is read.
+        /// </summary>
+        private static byte[] AsciiBytes(SecureString secret)
+        {
+            System.IntPtr bstr = Marshal.SecureStringToBSTR(secret);
+            try
+            {
+                return Encoding.ASCII.GetBytes(Marshal.PtrToStringBSTR(bstr));
+            }
+            finally
+            {
+                Marshal.ZeroFreeBSTR(bstr);
+            }
         }
     }
 }
