@@ -445,16 +445,16 @@ namespace createFolio
                     w.WriteElementString("loopCount", "1");
                     var autoStart = "false";
                     var autoStart_Delay = "0.0000";
-                    var swipeEnable = "true";
+                    var tapEnable = "true";
 
                     // These reassignments override the defaults above, so the written values are
                     // always autoStart true, a delay of zero and tap enabled.
                     autoStart = "true";
                     autoStart_Delay = "0.0000";
-                    swipeEnable = "true";
+                    tapEnable = "true";
                     w.WriteElementString("autoStart", autoStart);
                     w.WriteElementString("autoStartDelay", autoStart_Delay);
-                    w.WriteElementString("tapEnabled", swipeEnable);
+                    w.WriteElementString("tapEnabled", tapEnable);
                     w.WriteElementString("swipeEnabled", "false");
                     w.WriteElementString("circularViewEnabled", "true");
                     w.WriteElementString("autoPlayStopAtLast", "true");
@@ -1002,14 +1002,14 @@ namespace createFolio
             w.WriteElementString("loopCount", "1");
             var autoStart = "false";
             var autoStart_Delay = "0.0000";
-            var swipeEnable = "true";
+            var tapEnable = "true";
             autoStart = "true";
             autoStart_Delay = "0.0000";
-            swipeEnable = "true";
+            tapEnable = "true";
 
             w.WriteElementString("autoStart", autoStart);
             w.WriteElementString("autoStartDelay", autoStart_Delay);
-            w.WriteElementString("tapEnabled", swipeEnable);
+            w.WriteElementString("tapEnabled", tapEnable);
             w.WriteElementString("swipeEnabled", "false");
             w.WriteElementString("circularViewEnabled", "false");
             w.WriteElementString("autoPlayStopAtLast", "true");
@@ -1325,16 +1325,16 @@ namespace createFolio
                 w.WriteElementString("loopCount", "1");
                 var autoStart = "false";
                 var autoStart_Delay = "0.0000";
-                var swipeEnable = "true";
+                var tapEnable = "true";
 
                 // These overrides fix autoStart to true and tapEnabled to true, whatever the
                 // defaults above.
                 autoStart = "true";
                 autoStart_Delay = "0.0000";
-                swipeEnable = "true";
+                tapEnable = "true";
                 w.WriteElementString("autoStart", autoStart);
                 w.WriteElementString("autoStartDelay", autoStart_Delay);
-                w.WriteElementString("tapEnabled", swipeEnable);
+                w.WriteElementString("tapEnabled", tapEnable);
                 w.WriteElementString("swipeEnabled", "false");
                 w.WriteElementString("circularViewEnabled", "true");
                 w.WriteElementString("autoPlayStopAtLast", "true");
@@ -1630,14 +1630,14 @@ namespace createFolio
             w.WriteElementString("loopCount", "1");
             var autoStart = "false";
             var autoStart_Delay = "0.0000";
-            var swipeEnable = "true";
+            var tapEnable = "true";
             autoStart = "true";
             autoStart_Delay = "0.0000";
-            swipeEnable = "false";
+            tapEnable = "false";
 
             w.WriteElementString("autoStart", autoStart);
             w.WriteElementString("autoStartDelay", autoStart_Delay);
-            w.WriteElementString("tapEnabled", swipeEnable);
+            w.WriteElementString("tapEnabled", tapEnable);
             w.WriteElementString("swipeEnabled", "false");
             w.WriteElementString("circularViewEnabled", "false");
             w.WriteElementString("autoPlayStopAtLast", "true");
@@ -1645,18 +1645,18 @@ namespace createFolio
             if (Directory.Exists(path))
             {
                 //video overlay image path
-                String[] path_hyphen = path.Split('\\');
+                String[] pathParts = path.Split('\\');
                 bool flag = false;
                 String overlayAssetPath = null;
-                foreach (String pat in path_hyphen)
+                foreach (String part in pathParts)
                 {
-                    if (pat == "OverlayResources")
+                    if (part == "OverlayResources")
                         flag = true;
 
                     // The path ends with a backslash, whose empty last part adds no folder.
-                    if (flag == true && pat != "")
+                    if (flag == true && part != "")
                     {
-                        overlayAssetPath = overlayAssetPath + pat + "/";
+                        overlayAssetPath = overlayAssetPath + part + "/";
                     }
                 }
                 for (int i = 1; i <= count; i++)
@@ -1700,19 +1700,19 @@ namespace createFolio
             if (Directory.Exists(path))
             {
                 //video overlay image path
-                String[] path_hyphen = path.Split('\\');
+                String[] pathParts = path.Split('\\');
                 bool flag = false;
                 String overlayAssetPath = null;
-                foreach (String pat in path_hyphen)
+                foreach (String part in pathParts)
                 {
 
-                    if (pat == "OverlayResources")
+                    if (part == "OverlayResources")
                         flag = true;
 
                     // The path ends with a backslash, whose empty last part adds no folder.
-                    if (flag == true && pat != "")
+                    if (flag == true && part != "")
                     {
-                        overlayAssetPath = overlayAssetPath + pat + "/";
+                        overlayAssetPath = overlayAssetPath + part + "/";
                     }
                 }
                 // Lists the directory once, then scans it for each frame number. A frame that

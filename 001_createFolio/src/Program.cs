@@ -425,7 +425,7 @@ namespace createFolio
             int rate = 0;
             int prev = 0;
             int count = 1;
-            string another = null;
+            string containerId = null;
 
             Animation animation = new Animation();
             int next = 1;
@@ -446,7 +446,7 @@ namespace createFolio
 
                 // count2 advances only on click groups, so automatic groups reuse the id of the
                 // last click group.
-                another = ids[count2];
+                containerId = ids[count2];
                 Microsoft.Office.Interop.PowerPoint.Effect animEffect = s.TimeLine.MainSequence[next];
                 next = next + animationNumWithPrevious[i]; 
 
@@ -491,12 +491,12 @@ namespace createFolio
                     f.endElement();
                     f.endElement();
 
-                    f.addOverlay_Container(another, deviceWidth, deviceHeight);
+                    f.addOverlay_Container(containerId, deviceWidth, deviceHeight);
                     f.addOverlay_AnimateData();
                     f.addOverlay_Children();
 
 
-                    f.addOverlay_360((another + "_movie"), newPath, videoFileName, prev, FramePerSec, rate, deviceWidth, deviceHeight, framecount[count - 1], count);
+                    f.addOverlay_360((containerId + "_movie"), newPath, videoFileName, prev, FramePerSec, rate, deviceWidth, deviceHeight, framecount[count - 1], count);
                     count2++;
                 }
 
@@ -838,11 +838,11 @@ namespace createFolio
                     Microsoft.Office.Interop.PowerPoint.Slide slide1 = presentation1.Slides.AddSlide(ii, layout);
                     Color RGB = Color.Black;
                     // The interop color is an OLE BGR integer, and black is 0 either way.
-                    int red = ColorTranslator.ToOle(RGB);
+                    int black = ColorTranslator.ToOle(RGB);
 
                     slide1.FollowMasterBackground = Microsoft.Office.Core.MsoTriState.msoFalse;
                     slide1.Background.Fill.Background();
-                    slide1.Background.Fill.ForeColor.RGB = red;
+                    slide1.Background.Fill.ForeColor.RGB = black;
 
                     slide1.Shapes.AddPicture(Path.GetTempPath() + "Slide.bmp",
                         Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue,
@@ -1161,7 +1161,7 @@ namespace createFolio
             int rate = 0;
             int prev = 0;
             int count = 1;
-            string another = null;
+            string containerId = null;
 
             Animation animation = new Animation();
             int next = 1;
@@ -1180,7 +1180,7 @@ namespace createFolio
             for (int i = 0; i < animationNumWithPrevious.Length; i++)
             {
 
-                another = ids[count2];
+                containerId = ids[count2];
                 Microsoft.Office.Interop.PowerPoint.Effect animEffect = s.TimeLine.MainSequence[next];
                 next = next + animationNumWithPrevious[i];
 
@@ -1218,11 +1218,11 @@ namespace createFolio
                     f.endElement();
                     f.endElement();
 
-                    f.addOverlay_Container1(another,0,0,width,height);
+                    f.addOverlay_Container1(containerId,0,0,width,height);
                     f.addOverlay_AnimateData();
                     f.addOverlay_Children();
 
-                    f.addOverlay_360_1((another + "_movie"), newPath, videoFileName, prev, FramePerSec, rate, 0, 0, width, height, framecount[count - 1], count, ANIME_RASTER_FORMAT);
+                    f.addOverlay_360_1((containerId + "_movie"), newPath, videoFileName, prev, FramePerSec, rate, 0, 0, width, height, framecount[count - 1], count, ANIME_RASTER_FORMAT);
                     count2++;
                 }
 
@@ -2001,11 +2001,11 @@ namespace createFolio
                 string title1 = "";
                 try
                 {
-                    String nn = ppt.SectionProperties.Name(section);
-                    title1 = nn;
+                    String sectionName = ppt.SectionProperties.Name(section);
+                    title1 = sectionName;
                     // A default section name falls back to the first slide's title, then to
                     // "Article N". Any error gives the issue title.
-                    if (nn == "Untitled Section")
+                    if (sectionName == "Untitled Section")
                     {
                         title1 = ppt.Slides[start_slide].Shapes.Title.TextFrame.TextRange.Text;
                     }
@@ -2032,22 +2032,22 @@ namespace createFolio
                         //en: Cover Page
                         if (createCover)
                         {
-                            String dummy;
+                            String coverName;
                             if (orientation == "landscape")
-                                dummy = "coverL";
+                                coverName = "coverL";
                             else
-                                dummy = "coverP";
+                                coverName = "coverP";
 
-                            String coverPath = folioRootPath + @"\..\" + dummy + ".jpg";
+                            String coverPath = folioRootPath + @"\..\" + coverName + ".jpg";
 
                             ppt.Slides[slideIndex].Export(coverPath, JPG_SUFFIX, rw, rh);
                             System.Drawing.Image cover = System.Drawing.Image.FromFile(Path.GetFullPath(coverPath));
                             cover.RotateFlip(RotateFlipType.Rotate90FlipNone);
                             if (orientation == "landscape")
-                                dummy = "coverP";
+                                coverName = "coverP";
                             else
-                                dummy = "coverL";
-                            coverPath = folioRootPath + @"\..\" + dummy + ".jpg";
+                                coverName = "coverL";
+                            coverPath = folioRootPath + @"\..\" + coverName + ".jpg";
                             cover.Save(Path.GetFullPath(coverPath), ImageFormat.Jpeg);
                             cover.Dispose();
                             createCover = false;

@@ -194,9 +194,9 @@ namespace SOLROTIA_Export_for_PowerPoint
                     pptname = xn.SelectSingleNode("Presentation").InnerText;
                     if (pptname.Equals(pptfullname))
                     {
-                        string mnml = xn.SelectSingleNode("Content").InnerText;
+                        string contentPath = xn.SelectSingleNode("Content").InnerText;
 
-                        if (!File.Exists(mnml))
+                        if (!File.Exists(contentPath))
                         {
                             // Entries whose content file no longer exists are dropped, so a
                             // presentation counts as converted only while its output is on disk.
