@@ -67,10 +67,9 @@ namespace createFolio
                 if (e.EffectInformation.TextUnitEffect == PPT2J.MsoAnimTextUnitEffect.msoAnimTextUnitEffectByCharacter)
                 {
                     PPT2J.TextRange text;
-                    text = null;
                     text = e.Shape.TextFrame.TextRange;
 
-                    string txt = text.Text.ToString();
+                    string txt = text.Text;
                     char[] delimeters = { ' ', '\x09' };
                     string[] words = txt.Split(delimeters);
                     int wcount = words.Length;
@@ -88,11 +87,9 @@ namespace createFolio
                 {
 
                     PPT2J.TextRange text, lines;
-                    text = null;
-                    lines = null;
                     text = e.Shape.TextFrame.TextRange;
 
-                    string txt = text.Text.ToString();
+                    string txt = text.Text;
                     char[] delimeters = { ' ', '\x09' };
                     string[] words = txt.Split(delimeters);
                     int wcount = words.Length;
@@ -252,8 +249,7 @@ namespace createFolio
             // whole-second length passed to CreateVideo, so the last step runs to the end of the
             // video.
             int index_total = (int)val;
-            float temp_val = (float)index_total;
-            if (val - temp_val > 0)
+            if (val - index_total > 0)
             {
                 index_total++;
             }
@@ -335,7 +331,7 @@ namespace createFolio
                         // DexterLib writes a BMP, which is re-encoded and then removed.
                         // Image.FromFile keeps the file locked, so the dispose must come before
                         // the delete.
-                        mdet.WriteBitmapBits((double)t, width, height, strFileName1 + ".bmp");
+                        mdet.WriteBitmapBits(t, width, height, strFileName1 + ".bmp");
                         bitmap = Image.FromFile(Path.GetFullPath(strFileName1 + ".bmp"));
                         bitmap.Save(Path.GetFullPath(strFileName1 + "." + format), format_type);
                         bitmap.Dispose();
@@ -377,8 +373,7 @@ namespace createFolio
 
             float val = getTotalDuration(s);
             int index_total = (int)val;
-            float temp_val = (float)index_total;
-            if (val - temp_val > 0)
+            if (val - index_total > 0)
             {
                 index_total++;
             }
@@ -442,7 +437,7 @@ namespace createFolio
 
                         // Frames are taken at 3/4 of the height and centred vertically. Example:
                         // 1024x768 gives 1024x576 at y=96, a 16:9 picture letterboxed into 4:3.
-                        mdet.WriteBitmapBits((double)t, width, height * 3 / 4, strFileName1 + ".bmp");
+                        mdet.WriteBitmapBits(t, width, height * 3 / 4, strFileName1 + ".bmp");
                         bitmap = Image.FromFile(Path.GetFullPath(strFileName1 + ".bmp"));
                         Graphics gr = Graphics.FromImage(bmpback);
                         gr.DrawImage(bitmap, 0, (height - height * 3 / 4) / 2);
@@ -483,7 +478,7 @@ namespace createFolio
             foreach (string file in files)
             {
                 string fileName = Path.GetFileName(file);
-                string dest = (String)(toPath + fileName);
+                string dest = toPath + fileName;
                 File.Copy(file, dest, true);
             }
         }
@@ -553,8 +548,7 @@ namespace createFolio
 
                 float val = getTotalDuration(s);
                 int IntVal = (int)val;
-                float tempval = (float)IntVal;
-                if (val - tempval > 0)
+                if (val - IntVal > 0)
                 {
                     IntVal++;
                 }
@@ -614,8 +608,7 @@ namespace createFolio
 
             float val = getTotalDuration(s);
             int index_total = (int)val;
-            float temp_val = (float)index_total;
-            if (val - temp_val > 0)
+            if (val - index_total > 0)
             {
                 index_total++;
             }
@@ -676,7 +669,7 @@ namespace createFolio
 
                         string strFileName1 = strFolder + (N + 1) + "\\" + Path.GetFileNameWithoutExtension(strVideoFile) + "_" + String.Format("{0:D5}", i);
 
-                        mdet.WriteBitmapBits((double)t, width, height, strFileName1 + ".bmp");
+                        mdet.WriteBitmapBits(t, width, height, strFileName1 + ".bmp");
                         bitmap = Image.FromFile(Path.GetFullPath(strFileName1 + ".bmp"));
                         // Only "png" selects PNG. Any other format is encoded as JPEG while the
                         // file keeps the given extension.
@@ -776,8 +769,7 @@ namespace createFolio
 
                 float val = getTotalDuration(s);
                 int IntVal = (int)val;
-                float tempval = (float)IntVal;
-                if (val - tempval > 0)
+                if (val - IntVal > 0)
                 {
                     IntVal++;
                 }
@@ -1010,8 +1002,7 @@ namespace createFolio
 
             float val = getTotalDuration(s);
             int index_total = (int)val;
-            float temp_val = (float)index_total;
-            if (val - temp_val > 0)
+            if (val - index_total > 0)
             {
                 index_total++;
             }
@@ -1076,7 +1067,7 @@ namespace createFolio
 
                         string strFileName1 = strFolder + (N + 1) + "\\" + Path.GetFileNameWithoutExtension(strVideoFile) + "_" + String.Format("{0:D5}", i);
 
-                        mdet.WriteBitmapBits((double)t, ppt_width, ppt_height, strFileName1 + ".bmp");
+                        mdet.WriteBitmapBits(t, ppt_width, ppt_height, strFileName1 + ".bmp");
                         bitmap = Image.FromFile(Path.GetFullPath(strFileName1 + ".bmp"));
                         Graphics gr = Graphics.FromImage(bmpback);
                         // Centres the slide frame on the canvas. Example: a 1280x800 canvas with a

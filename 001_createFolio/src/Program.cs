@@ -1473,7 +1473,7 @@ namespace createFolio
                     Microsoft.Office.Interop.PowerPoint.Cell tableCell = shape.Table.Cell(row, col);
                     Microsoft.Office.Interop.PowerPoint.Shape tableShape = tableCell.Shape;
                     if (tableShape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue)
-                        DoYouFindAHyperLinkInRange1(ppt, f, shape, (Microsoft.Office.Interop.PowerPoint.TextRange)tableShape.TextFrame.TextRange, shape.Top, shape.Left, s, cx, cy, cwidth, cheight);
+                        DoYouFindAHyperLinkInRange1(ppt, f, shape, tableShape.TextFrame.TextRange, shape.Top, shape.Left, s, cx, cy, cwidth, cheight);
                 }
 
             }
@@ -1485,10 +1485,10 @@ namespace createFolio
         {
             foreach (Microsoft.Office.Interop.PowerPoint.Shape shape in s.Shapes)
             {
-                float ox = (float)cwidth * shape.Left / (float)ppt.PageSetup.SlideWidth + cx;
-                float oy = (float)cheight * shape.Top / (float)ppt.PageSetup.SlideHeight + cy;
-                float ow = (float)cwidth * shape.Width / (float)ppt.PageSetup.SlideWidth;
-                float oh = (float)cheight * shape.Height / (float)ppt.PageSetup.SlideHeight;
+                float ox = cwidth * shape.Left / ppt.PageSetup.SlideWidth + cx;
+                float oy = cheight * shape.Top / ppt.PageSetup.SlideHeight + cy;
+                float ow = cwidth * shape.Width / ppt.PageSetup.SlideWidth;
+                float oh = cheight * shape.Height / ppt.PageSetup.SlideHeight;
 
                 if (shape.Type == Microsoft.Office.Core.MsoShapeType.msoGroup)
                 {
@@ -1513,10 +1513,10 @@ namespace createFolio
             int videoCount = 0;
             foreach (Microsoft.Office.Interop.PowerPoint.Shape shape in s.Shapes)
             {
-                float ox = (float)cwidth * shape.Left / (float)ppt.PageSetup.SlideWidth + cx;
-                float oy = (float)cheight * shape.Top / (float)ppt.PageSetup.SlideHeight + cy;
-                float ow = (float)cwidth * shape.Width / (float)ppt.PageSetup.SlideWidth;
-                float oh = (float)cheight * shape.Height / (float)ppt.PageSetup.SlideHeight;
+                float ox = cwidth * shape.Left / ppt.PageSetup.SlideWidth + cx;
+                float oy = cheight * shape.Top / ppt.PageSetup.SlideHeight + cy;
+                float ow = cwidth * shape.Width / ppt.PageSetup.SlideWidth;
+                float oh = cheight * shape.Height / ppt.PageSetup.SlideHeight;
                 String outName = null;
 
                 if (shape.Type == Microsoft.Office.Core.MsoShapeType.msoMedia && shape.MediaType == Microsoft.Office.Interop.PowerPoint.PpMediaType.ppMediaTypeMovie)
@@ -1619,10 +1619,10 @@ namespace createFolio
             {
 
                 Console.WriteLine("    Find the Audio Contents: " + s.Shapes.Count);
-                float ox = (float)cwidth * shape.Left / (float)ppt.PageSetup.SlideWidth + cx;
-                float oy = (float)cheight * shape.Top / (float)ppt.PageSetup.SlideHeight + cy;
-                float ow = (float)cwidth * shape.Width / (float)ppt.PageSetup.SlideWidth;
-                float oh = (float)cheight * shape.Height / (float)ppt.PageSetup.SlideHeight;
+                float ox = cwidth * shape.Left / ppt.PageSetup.SlideWidth + cx;
+                float oy = cheight * shape.Top / ppt.PageSetup.SlideHeight + cy;
+                float ow = cwidth * shape.Width / ppt.PageSetup.SlideWidth;
+                float oh = cheight * shape.Height / ppt.PageSetup.SlideHeight;
                 String outName = null;
 
                 if (shape.Type == Microsoft.Office.Core.MsoShapeType.msoMedia && shape.MediaType == Microsoft.Office.Interop.PowerPoint.PpMediaType.ppMediaTypeSound)
